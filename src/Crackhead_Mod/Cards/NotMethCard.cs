@@ -1,5 +1,4 @@
 using UnboundLib;
-using UnboundLib.MonoBehaviours;
 
 using ClassesManagerReborn.Util;
 using Crackhead_Mod.Effects;

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection.Emit;
-using UnboundLib.MonoBehaviours;
 
 using Crackhead_Mod.Effects;
 using UnityEngine;
