@@ -50,11 +50,11 @@ namespace Crackhead_Mod
 		
 		private void Start()
 		{
-			// initialized is never set to true here, so every instance of this component counts as
-			// the original.
+			// The first instance is the original; the copies made after it are not.
 			if (initialized == false)
 			{
 				isOriginal = true;
+				initialized = true;
 			}
 		}
 

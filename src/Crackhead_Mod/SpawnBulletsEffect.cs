@@ -6,10 +6,9 @@ namespace Crackhead_Mod
 	public class SpawnBulletsEffect : MonoBehaviour
 	{
 		/// <summary>
-		/// This limit is static, so SetNumBullets on one spawner changes the limit for every
-		/// spawner.
+		/// Each spawner has its own limit, so SetNumBullets on one spawner leaves the others alone.
 		/// </summary>
-		private static int bulletLimit = 45;
+		private int bulletLimit = 45;
 		private Gun gun;
 		private bool isInitialised = false;
 		private Vector3 origin;
@@ -63,10 +62,9 @@ namespace Crackhead_Mod
 			dst.damage = src.damage;
 			dst.projectiles = new ProjectileHit[] { new ProjectileHit() };
 			dst.projectileColor = Color.black;
-			// A StopRecursion object is attached to each copied bullet so that its hits do not
-			// cause more spawning.
-			dst.objectsToSpawn = new ObjectsToSpawn[]
-				{ new ObjectsToSpawn { AddToProjectile = new GameObject("StopRecursion", typeof(StopRecursion)) } };
+			// The shared StopRecursion object is attached to each copied bullet so that its hits do
+			// not cause more spawning.
+			dst.objectsToSpawn = new ObjectsToSpawn[] { PreventRecursion.stopRecursionObjectToSpawn };
 			dst.bursts = src.bursts;
 			dst.timeBetweenBullets = src.timeBetweenBullets;
 			dst.reloadTimeAdd = src.reloadTimeAdd;
