@@ -23,7 +23,7 @@ public static class Host
 		var loaded = new List<string>();
 		Type next;
 		while ((next = waiting.FirstOrDefault(type => type.GetCustomAttributes<BepInDependency>()
-			       .All(dependency => loaded.Contains(dependency.DependencyGUID)))) != null)
+			.All(dependency => loaded.Contains(dependency.DependencyGUID)))) != null)
 		{
 			waiting.Remove(next);
 			loaded.Add(next.GetCustomAttribute<BepInPlugin>().GUID);
