@@ -206,7 +206,7 @@ public class RemoveAfterSeconds : MonoBehaviour
 namespace UnityEngine
 {
 	// Unity serves the game's prefabs from its build; the only one loaded here is the explosive
-	// bullet card's, whose gun spawns an explosion that removes itself after a while.
+	// bullet card's, whose gun spawns an explosion carrying RemoveAfterSeconds.
 	public static class Resources
 	{
 		private static GameObject explosiveBullet;
