@@ -1,5 +1,6 @@
 // Stand-in for the pills mod (com.binarypenialporty.rounds.bpp), which the plug-in depends on: it
-// builds its cards into the pool, Stimulants, Black Tar Heroin and one card in the "Pills" category.
+// builds its cards into the pool, Stimulants, Black Tar Heroin and one card in the "Pills" category,
+// which a player may hold several times.
 using BepInEx;
 using CardChoiceSpawnUniqueCardPatch.CustomCategories;
 using UnboundLib.Cards;
@@ -45,6 +46,7 @@ namespace Pills
 		public override void SetupCard(CardInfo cardInfo, Gun gun, ApplyCardStats cardStats, CharacterStatModifiers statModifiers)
 		{
 			cardInfo.categories = new[] { CustomCardCategories.instance.CardCategory("Pills") };
+			cardInfo.allowMultiple = true;
 		}
 	}
 }

@@ -66,12 +66,12 @@ public class PluginTests
 	{
 		Pick("Stimulants", "Crackhead");
 		Assert.Equal(75, player.data.maxHealth);
-		Pick("Painkillers");
-		Assert.Equal(95, player.data.maxHealth);
-		Pick("Meth");
-		Assert.Equal(95, player.data.maxHealth);
-		Pick("Black Tar Heroin");
+		Pick("Painkillers", "Painkillers");
 		Assert.Equal(115, player.data.maxHealth);
+		Pick("Meth");
+		Assert.Equal(115, player.data.maxHealth);
+		Pick("Black Tar Heroin");
+		Assert.Equal(135, player.data.maxHealth);
 	}
 
 	[Fact]

@@ -39,9 +39,10 @@ namespace Crackhead_Mod.Effects
 
         private void Update()
         {
-            // Except compares by reference and removes duplicates, so a second copy of a card
-            // already held does not count as new.
-            var diff = player.data.currentCards.Except(prevCards).ToList();
+            // One held card is taken off for each card seen before, so a second copy of a card
+            // already held counts as new.
+            var diff = player.data.currentCards.ToList();
+            prevCards.ForEach(card => diff.Remove(card));
             if(diff.Count > 0)
             {
                 foreach(CardInfo card in diff)
