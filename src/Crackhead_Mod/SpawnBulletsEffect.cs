@@ -12,7 +12,7 @@ namespace Crackhead_Mod
 		private Gun gun;
 		private bool isInitialised = false;
 		private Vector3 origin;
-		private new Vector3 direction;
+		private Vector3 direction;
 
 		private int bulletCount = 1;
 		private void Update()
