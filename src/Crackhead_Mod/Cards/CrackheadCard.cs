@@ -95,7 +95,7 @@ namespace Crackhead_Mod.Cards
 		public override void OnAddCard(Player player, Gun gun, GunAmmo gunAmmo, CharacterData data, HealthHandler health, Gravity gravity, Block block, CharacterStatModifiers characterStats)
 		{
 			// Add the CrackheadMono to increase the player's max HP each time they pickup a pill
-			var crackheadMono = player.gameObject.GetOrAddComponent<CrackheadMono>();
+			player.gameObject.GetOrAddComponent<CrackheadMono>();
 		}
 
 		public override void OnRemoveCard()

@@ -41,7 +41,7 @@ namespace Crackhead_Mod.Cards
 			Gravity gravity, Block block, CharacterStatModifiers characterStats)
 		{
 			// Add the MethMono which will decrement the health on a timer
-			var methMono = player.gameObject.GetOrAddComponent<MethMono>();
+			player.gameObject.GetOrAddComponent<MethMono>();
 		}
 
 		public override void OnRemoveCard()

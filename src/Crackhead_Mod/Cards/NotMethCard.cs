@@ -39,7 +39,7 @@ namespace Crackhead_Mod.Cards
 			block.cdAdd += 3f;
 
 			// Add the NotMethMono which will fire the NotMethGun which just add explosions to bullets
-			var notMethMono = player.gameObject.GetOrAddComponent<NotMethMono>();
+			player.gameObject.GetOrAddComponent<NotMethMono>();
 		}
 
 		public override void OnRemoveCard()
