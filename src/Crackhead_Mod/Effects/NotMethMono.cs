@@ -26,49 +26,49 @@ namespace Crackhead_Mod.Effects
 			// Echo blocks are skipped so that echoed blocks do not each spawn another shot.
 			if (trigger != BlockTrigger.BlockTriggerType.Echo)
 			{
-				Gun projectile = player.GetComponent<Holding>().holdable.GetComponent<Gun>();
+				Gun playerGun = player.GetComponent<Holding>().holdable.GetComponent<Gun>();
 				// Each non-echo block adds another gun and spawner component to the player.
-				Gun fakeladGun = player.gameObject.AddComponent<NotMethCard.NotMethGun>();
+				Gun notMethGun = player.gameObject.AddComponent<NotMethCard.NotMethGun>();
 				SpawnBulletsEffect component = (SpawnBulletsEffect)player.gameObject.AddComponent(typeof (SpawnBulletsEffect));
 				component.SetDirection(player.data.aimDirection);
 				component.SetPosition(block.transform.position);
 				component.SetNumBullets(1);
-				SpawnBulletsEffect.CopyGunStats(projectile, fakeladGun);
+				SpawnBulletsEffect.CopyGunStats(playerGun, notMethGun);
 
-				GameObject phantasmExplode =
+				GameObject explosiveBulletCard =
 					(GameObject)Resources.Load("0 cards/Explosive bullet");
-				var exampleProjectile = phantasmExplode.GetComponent<Gun>().objectsToSpawn[0].effect;
-				var exampleProjectileInstance = UnityEngine.Object.Instantiate(exampleProjectile);
+				var explosionEffect = explosiveBulletCard.GetComponent<Gun>().objectsToSpawn[0].effect;
+				var explosionTemplate = UnityEngine.Object.Instantiate(explosionEffect);
 				// The template explosion is placed far off-screen and hidden so that it does not
 				// show or act in the scene.
-				exampleProjectileInstance.transform.position = new Vector3(1000, 0f, 0f);
-				exampleProjectileInstance.hideFlags = HideFlags.HideAndDontSave;
-				exampleProjectileInstance.name = "notmethboom";
+				explosionTemplate.transform.position = new Vector3(1000, 0f, 0f);
+				explosionTemplate.hideFlags = HideFlags.HideAndDontSave;
+				explosionTemplate.name = "notmethboom";
 
 				// RemoveAfterSeconds is removed so the template stays alive while new bullets
 				// still refer to it.
-				UnityEngine.Object.DestroyImmediate(exampleProjectileInstance.GetComponent<RemoveAfterSeconds>());
+				UnityEngine.Object.DestroyImmediate(explosionTemplate.GetComponent<RemoveAfterSeconds>());
 
-				var exampleExplosion = exampleProjectileInstance.GetComponent<Explosion>();
-				exampleExplosion.force = 10f;
-				exampleExplosion.range = 9f;
+				var explosion = explosionTemplate.GetComponent<Explosion>();
+				explosion.force = 10f;
+				explosion.range = 9f;
 
-				fakeladGun.damage = 5;
+				notMethGun.damage = 5;
 				// A reload time this large means the spawned gun never reloads after its single
 				// round.
-				fakeladGun.reloadTime = float.MaxValue;
-				fakeladGun.ammo = 1;
-				fakeladGun.projectileSpeed = 0.5f;
-				fakeladGun.projectielSimulatonSpeed = 0.5f;
-				fakeladGun.projectileSize = 0.1f;
-				fakeladGun.projectileColor = Color.white;
-				fakeladGun.spread = 0;
-				fakeladGun.multiplySpread= 0;
-				fakeladGun.damageAfterDistanceMultiplier = 1f;
-				fakeladGun.objectsToSpawn = new ObjectsToSpawn[] {
+				notMethGun.reloadTime = float.MaxValue;
+				notMethGun.ammo = 1;
+				notMethGun.projectileSpeed = 0.5f;
+				notMethGun.projectielSimulatonSpeed = 0.5f;
+				notMethGun.projectileSize = 0.1f;
+				notMethGun.projectileColor = Color.white;
+				notMethGun.spread = 0;
+				notMethGun.multiplySpread= 0;
+				notMethGun.damageAfterDistanceMultiplier = 1f;
+				notMethGun.objectsToSpawn = new ObjectsToSpawn[] {
 					new ObjectsToSpawn()
 					{
-						effect = exampleProjectileInstance,
+						effect = explosionTemplate,
 						normalOffset = 0.1f,
 						numberOfSpawns = 1,
 						scaleFromDamage = 0.5f,
@@ -80,7 +80,7 @@ namespace Crackhead_Mod.Effects
 						scaleFromDamage = 0f
 					}
 				};
-				component.SetGun(fakeladGun);
+				component.SetGun(notMethGun);
 			}
 		}
 
